@@ -169,7 +169,7 @@ namespace OneStep
 
 		private void ApplySkin()
 		{
-			BackgroundImage = System.Drawing.Image.FromFile("Skins\\" + skinName + "\\BG.jpg");
+			BackgroundImage = System.Drawing.Image.FromFile(System.IO.Path.Combine("Skins", skinName, "BG.jpg"));
 			closeButton.ForeColor = skinForeColor;
 			resultsLabel.ForeColor = skinForeColor;
 			fieldSizeLabel.ForeColor = skinForeColor;
