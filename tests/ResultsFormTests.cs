@@ -19,10 +19,15 @@ namespace OneStep.Tests
 			System.IO.File.Delete("Records.dat");
 		}
 
-		// Writes the records as Write saves them: each character shifted up by its position plus the line's index.
+		// A record line as Write saves it: each character shifted up by its position plus the line's index.
+		private static string Shifted(string line, int index)
+		{
+			return new string(line.Select((c, i) => (char)(c + i + index)).ToArray());
+		}
+
 		private static void WriteRecords(params string[] lines)
 		{
-			System.IO.File.WriteAllLines("Records.dat", lines.Select((line, index) => new string(line.Select((c, i) => (char)(c + i + index)).ToArray())), System.Text.Encoding.Unicode);
+			System.IO.File.WriteAllLines("Records.dat", lines.Select(Shifted), System.Text.Encoding.Unicode);
 		}
 
 		private static string[] Items(System.Windows.Forms.Form form, string listBoxName)
@@ -104,7 +109,7 @@ namespace OneStep.Tests
 			Assert.Equal(new[] { "Ann" }, lists[0]);
 			Assert.Equal(new[] { "12,34" }, lists[1]);
 			string saved = System.IO.File.ReadAllText("Records.dat", System.Text.Encoding.Unicode);
-			Assert.Equal(new string("4|Ann|12,34".Select((c, i) => (char)(c + i)).ToArray()) + System.Environment.NewLine, saved);
+			Assert.Equal(Shifted("4|Ann|12,34", 0) + System.Environment.NewLine, saved);
 		}
 
 		[Fact]
