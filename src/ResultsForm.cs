@@ -317,11 +317,14 @@ namespace OneStep
 					b3++;
 				}
 			}
-			// With ten or more records for this size, the slowest is overwritten. Otherwise the
-			// new record goes right after the last non-null entry.
+			// With ten or more records for this size, the slowest is overwritten when the new time
+			// is faster. Otherwise the new record goes right after the last non-null entry.
 			if (b >= 10)
 			{
-				records[b2] = text2;
+				if (System.Convert.ToDouble(text) < num)
+				{
+					records[b2] = text2;
+				}
 			}
 			else
 			{

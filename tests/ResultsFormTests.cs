@@ -124,8 +124,15 @@ namespace OneStep.Tests
 				lists[1] = Items(form, "listBox1");
 				form.Close();
 			});
+			// A time slower than all ten leaves them as they are.
+			string[] slower = null;
+			RunMain(new[] { "4", "9900" }, "Slower", form => {
+				slower = Items(form, "listBox1");
+				form.Close();
+			});
 			Assert.Equal(new[] { "New", "P1", "P2", "P4", "P5", "P6", "P7", "P8", "P9", "P10" }, lists[0]);
 			Assert.Equal(new[] { "Five" }, lists[1]);
+			Assert.Equal(lists[0], slower);
 		}
 
 		[Fact]
