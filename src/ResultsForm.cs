@@ -143,10 +143,10 @@ namespace OneStep
 			while (text != null)
 			{
 				text = streamReader.ReadLine();
-				if (text != null)
+				if (text != null && text.Length >= 2)
 				{
 					// Each line has a two-digit key, a separator, then the caption. A line shorter
-					// than two characters throws.
+					// than two characters is passed over.
 					switch (text.Substring(0, 2))
 					{
 						case "17":
