@@ -238,9 +238,7 @@ namespace OneStep
 				}
 				text2 = "";
 			}
-			num = 0;
-			string[] array2 = records;
-			foreach (string text3 in array2)
+			foreach (string text3 in records)
 			{
 				// Matches only on the first character of the size, so size 10 also picks up size
 				// 1x records and size 1 records would match 10.
@@ -297,8 +295,7 @@ namespace OneStep
 			double num = 0.0;
 			byte b3 = 0;
 			string text3 = "";
-			string[] array = records;
-			foreach (string text4 in array)
+			foreach (string text4 in records)
 			{
 				if (text4 != null)
 				{
