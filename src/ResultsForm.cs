@@ -290,10 +290,10 @@ namespace OneStep
 			// 1234 becomes "12,34". It needs at least two digits.
 			text = text.Substring(0, text.Length - 2) + ',' + text.Substring(text.Length - 2);
 			string text2 = fieldSize.ToString() + '|' + messageBox.aq + '|' + text;
-			byte b = 0;
-			byte b2 = 0;
-			double num = 0.0;
-			byte b3 = 0;
+			byte sizeCount = 0;
+			byte slowestIndex = 0;
+			double slowestTime = 0.0;
+			byte index = 0;
 			string text3 = "";
 			foreach (string text4 in records)
 			{
@@ -304,30 +304,30 @@ namespace OneStep
 						text3 = text4.Substring(text4.IndexOf('|') + 1);
 						// Tracks the slowest saved time for this size and where it sits, so that a
 						// full set of ten replaces that record.
-						if (System.Convert.ToDouble(text3.Substring(text3.IndexOf('|') + 1)) > num)
+						if (System.Convert.ToDouble(text3.Substring(text3.IndexOf('|') + 1)) > slowestTime)
 						{
-							num = System.Convert.ToDouble(text3.Substring(text3.IndexOf('|') + 1));
-							b2 = b3;
+							slowestTime = System.Convert.ToDouble(text3.Substring(text3.IndexOf('|') + 1));
+							slowestIndex = index;
 						}
-						b++;
+						sizeCount++;
 					}
-					b3++;
+					index++;
 				}
 			}
 			// With ten or more records for this size, the slowest is overwritten when the new time
 			// is faster. Otherwise the new record goes right after the last non-null entry.
-			if (b >= 10)
+			if (sizeCount >= 10)
 			{
-				if (System.Convert.ToDouble(text) < num)
+				if (System.Convert.ToDouble(text) < slowestTime)
 				{
-					records[b2] = text2;
+					records[slowestIndex] = text2;
 				}
 			}
 			else
 			{
-				records[b3] = text2;
+				records[index] = text2;
 			}
-			b3 = 0;
+			index = 0;
 			foreach (string text5 in records)
 			{
 				if (text5 != null)
@@ -337,11 +337,11 @@ namespace OneStep
 						// Shifts each character up by its position plus the record's array index.
 						// The reader uses the count of lines read instead, so the two agree only
 						// while no null entry sits before a record.
-						streamWriter.Write((char)(text5[j] + j + b3));
+						streamWriter.Write((char)(text5[j] + j + index));
 					}
 					streamWriter.WriteLine();
 				}
-				b3++;
+				index++;
 			}
 			streamWriter.Close();
 		}
