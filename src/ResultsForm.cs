@@ -216,7 +216,7 @@ namespace OneStep
 			System.IO.StreamReader streamReader = new System.IO.StreamReader("Records.dat", System.Text.Encoding.Unicode);
 			char c = 'd';
 			recordCount = 0;
-			int num = 0;
+			int sizeCount = 0;
 			string text = "";
 			string text2 = "";
 			string[] array = new string[10];
@@ -245,18 +245,18 @@ namespace OneStep
 				if (text3 != null && text3[0] == fieldSize.ToString()[0])
 				{
 					// Drops the size and its separator, leaving "name|time".
-					array[num] = text3.Substring(fieldSize.ToString().Length + 1);
-					num++;
+					array[sizeCount] = text3.Substring(fieldSize.ToString().Length + 1);
+					sizeCount++;
 				}
 			}
 			string text4 = "";
 			// This swap pass, run over every pair, ends with the times in ascending order, fastest
 			// first. The times are parsed with the current culture, so the saved comma must be
 			// that culture's decimal separator.
-			for (int j = 0; j < num; j++)
+			for (int j = 0; j < sizeCount; j++)
 			{
 				int num2 = 0;
-				while (num2 < num)
+				while (num2 < sizeCount)
 				{
 					if (System.Convert.ToDouble(array[j].Substring(array[j].IndexOf('|') + 1)) < System.Convert.ToDouble(array[num2].Substring(array[num2].IndexOf('|') + 1)))
 					{
@@ -267,7 +267,7 @@ namespace OneStep
 					num2++;
 				}
 			}
-			for (int k = 0; k < num; k++)
+			for (int k = 0; k < sizeCount; k++)
 			{
 				if (array[k] != null)
 				{
